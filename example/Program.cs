@@ -1,4 +1,4 @@
-// Plays the host: sets the tier, loads the plug-in, completes one reactor's startup and steps the clock.
+// Plays the host.
 using LevelGeneration;
 using UnityEngine;
 

@@ -20,6 +20,7 @@ namespace Eltavan.ReactorAlarm
     {
         public static float BombTimer { get; private set; }
         public static float EndTimer { get; private set; }
+        public static LG_WardenObjective_Reactor Reactor { get; private set; }
 
         public static void Inject(string id)
         {
@@ -38,7 +39,7 @@ namespace Eltavan.ReactorAlarm
             }
 
             // Zero means no sequence is armed; only OnStateChange arms it.
-            if(BombTimer == 0f)
+            if(BombTimer == 0f || Reactor != __instance)
             {
                 return;
             }
@@ -87,6 +88,8 @@ namespace Eltavan.ReactorAlarm
             // Example: startup completes at Time.time 100, so the explosion plays at 105 and the
             // win is reported at 110.
             BombTimer = Time.time + 5f;
+            EndTimer = 0f;
+            Reactor = __instance;
         }
     }
 }

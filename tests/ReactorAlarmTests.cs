@@ -4,12 +4,12 @@ using LevelGeneration;
 using UnityEngine;
 using Xunit;
 
-// One class, so the tests never run in parallel over the plug-in's static timers.
+// One class: the tests share the plug-in's static timers.
 public class ReactorAlarmTests
 {
     static ReactorAlarmTests() => new BasePlugin().Load();
 
-    readonly LG_WardenObjective_Reactor reactor = new();
+    LG_WardenObjective_Reactor reactor = new();
 
     public ReactorAlarmTests()
     {
@@ -56,6 +56,11 @@ public class ReactorAlarmTests
     [Fact]
     public void RepeatDoesNotPushBackAndAWinRearms()
     {
+        Change(eReactorStatus.Inactive_Idle, eReactorStatus.Startup_complete, 90f);
+        StepTo(97f);
+        reactor = new();
+        Host.Told.Clear();
+        StepTo(100f);
         Change(eReactorStatus.Inactive_Idle, eReactorStatus.Startup_complete, 100f);
         Change(eReactorStatus.Startup_complete, eReactorStatus.Startup_complete, 103f);
         StepTo(120f);
